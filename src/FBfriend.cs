@@ -1,0 +1,19 @@
+using System;
+
+/// <summary>
+/// Friend score entry that keeps the record ID as its string value.
+/// </summary>
+[Serializable]
+public class FBfriend
+{
+    public string id;
+    public string name;
+    public uint score;
+
+    public FBfriend(JALMEZA.Gaming.Scores.RecordID pID, string pName, uint pScore)
+    {
+        id = pID.Value;
+        name = pName;
+        score = pScore;
+    }
+}
