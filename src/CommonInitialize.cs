@@ -56,7 +56,7 @@ public class CommonInitialize : MonoBehaviour
             MA.comInit = this;
             MA.Initialization();
 
-            JALMEZA.Gaming.Scores.Initialise(MA.BundleID, SystemInfo.deviceUniqueIdentifier);
+            ITGS.Gaming.Scores.Initialise(MA.BundleID, SystemInfo.deviceUniqueIdentifier);
             FB.Init(OnFBInitComplete, OnFBHideUnity, null);
 
             // Each download only applies its result on success; failures keep the defaults.
@@ -282,7 +282,7 @@ public class CommonInitialize : MonoBehaviour
             // Recomputed after every line, so the final result uses the newest version numbers
             // read, compared with currentVersion for this store.
             MA.IsOldVersion = false;
-            if (storeType == StoreType.Google)
+            if (storeType == StoreType.GPlay)
             {
                 if (MA.NewestGoogleVersion > currentVersion)
                 {

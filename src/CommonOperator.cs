@@ -103,7 +103,7 @@ public class CommonOperator : MonoBehaviour {
 	}
 	
 	public void RateApp() {
-		if(comInit.storeType == StoreType.GG) {
+		if(comInit.storeType == StoreType.GPlay) {
 			Application.OpenURL(MA.UrlRateGoogle);
 		} else if(comInit.storeType == StoreType.AMZ) {
 			Application.OpenURL(MA.UrlRateAmz);

@@ -10,7 +10,7 @@ public class FBfriend
     public string name;
     public uint score;
 
-    public FBfriend(JALMEZA.Gaming.Scores.RecordID pID, string pName, uint pScore)
+    public FBfriend(ITGS.Gaming.Scores.RecordID pID, string pName, uint pScore)
     {
         id = pID.Value;
         name = pName;

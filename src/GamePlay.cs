@@ -164,7 +164,7 @@ public class GamePlay : MonoBehaviour {
 			MA.GameMode = GameMode.FootBall;
 			comOp.RestartLevel();
 		} else {
-			MA.CurPrompt = new APrompt(PromptStyle.OkAndClose, "Need " + (5 - chievGotten) + " Achievements more", "to unlock Secret Game");
+			MA.CurPrompt = new APrompt("Need " + (5 - chievGotten) + " Achievements more", "to unlock Secret Game");
 		}
 	}
 	

@@ -60,7 +60,7 @@ public class MCPrompt : MonoBehaviour {
 		}
 		allButts.Clear();
 
-		if(gStyle == PromptStyle.ButtSelection){
+		if(gStyle == PromptStyle.CancelAndMethods){
 			// Starts at -1 so a cancel button comes first; names "0 butt", "1 butt" and so on keep
 			// that order once the grid sorts by name.
 			for(int i=-1;i<gTitles.Length;i++){

@@ -302,7 +302,7 @@ public class MT : MonoBehaviour
 		return new Color(1 - c.r + .1f, 1 - c.g + .1f, 1 - c.b + .1f,1);
 	}
 	
-	public static void PrintObjects(object[] arr)
+	public static void PrintObjects(params object[] arr)
 	{
 		string stringToPrint = string.Empty;
 		for(int i = 0; i < arr.Length ; i++)
