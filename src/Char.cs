@@ -131,9 +131,9 @@ public class Char : MonoBehaviour {
 			legR1.transform.localEulerAngles = new Vector3(0f, 0f, Mathf.LerpAngle(legR1.transform.localEulerAngles.z, 0f, Time.deltaTime * 8f));
 			legL.transform.localEulerAngles = new Vector3(0f, 0f, Mathf.LerpAngle(legL.transform.localEulerAngles.z, 0f, Time.deltaTime * 8f));
 			legL1.transform.localEulerAngles = new Vector3(0f, 0f, Mathf.LerpAngle(legL1.transform.localEulerAngles.z, 0f, Time.deltaTime * 8f));
-			// localEulerAngles.z reads back in 0..360, so the > -8 test is always true and an
-			// angle such as 355 never counts as near zero.
-			if(legR.transform.localEulerAngles.z > -8f && legR.transform.localEulerAngles.z < 8f && legR1.transform.localEulerAngles.z > -8f && legR1.transform.localEulerAngles.z < 8f && legL.transform.localEulerAngles.z > -8f && legL.transform.localEulerAngles.z < 8f && legL1.transform.localEulerAngles.z > -8f && legL1.transform.localEulerAngles.z < 8f) {
+			// localEulerAngles.z reads back in 0..360, so an angle just below zero, such as 355,
+			// counts as near zero when it is above 352.
+			if((legR.transform.localEulerAngles.z < 8f || legR.transform.localEulerAngles.z > 352f) && (legR1.transform.localEulerAngles.z < 8f || legR1.transform.localEulerAngles.z > 352f) && (legL.transform.localEulerAngles.z < 8f || legL.transform.localEulerAngles.z > 352f) && (legL1.transform.localEulerAngles.z < 8f || legL1.transform.localEulerAngles.z > 352f)) {
                 rigidbody2D.isKinematic = false;
 				completelyStiffed = true;
 				// This is called once, since completelyStiffed blocks any repeat.

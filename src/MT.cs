@@ -408,9 +408,13 @@ public class MT : MonoBehaviour
 			return s;
 		}
 		string strVal = vl.ToString();
-		// Uses only the last digit, so 11, 12 and 13 come out as "11st", "12nd" and "13rd".
+		// The last digit picks the suffix, except that 11, 12 and 13 (and 111, 112 ...) take "th".
 		string lastDigit = strVal[strVal.Length-1].ToString();
-		if(lastDigit=="1")
+		if(vl%100>=11 && vl%100<=13)
+		{
+			s = "th";
+		}
+		else if(lastDigit=="1")
 		{
 			s = "st";
 		}
