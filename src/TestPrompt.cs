@@ -39,4 +39,15 @@ public class TestPrompt : MonoBehaviour
 			}
 		}
 	}
+
+	// The methods that the test prompts' buttons call.
+	public void Test()
+	{
+		print("Test");
+	}
+
+	public void Test2()
+	{
+		print("Test2");
+	}
 }

@@ -2,6 +2,7 @@
 // friends the host or a test may set. Every callback comes on a later frame.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using UnityEngine;
 
@@ -38,7 +39,7 @@ public static class FB
 
 	static void Answer(FacebookDelegate callback, object reply)
 	{
-		string text = JsonSerializer.Serialize(reply);
+		string text = JsonSerializer.Serialize(reply, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
 		Engine.Later(() => { if (callback != null) callback(new FBResult(text)); });
 	}
 
