@@ -45,6 +45,12 @@ public static class Game
 		return output.ToString();
 	}
 
+	/// <summary>Walks the body to x, then it falls and lands on the ground, as the physics would.</summary>
+	public static string Fall(float x)
+	{
+		return Run($"move Char {x} 2", "wait 0.6", $"move Char {x} 1", "wait 0.1", $"move Char {x} 0.2");
+	}
+
 	public static string Look() { return string.Join("\n", Host.Look()); }
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
