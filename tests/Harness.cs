@@ -30,11 +30,11 @@ public static class Game
 		Host.Start();
 	}
 
-	/// <summary>Starts the app and waits until the play scene runs.</summary>
-	public static void Play(string wwwRoot = null, Action beforeStart = null)
+	/// <summary>Starts the app and waits until the play scene runs; gives what it printed.</summary>
+	public static string Play(string wwwRoot = null, Action beforeStart = null)
 	{
 		Start(wwwRoot, beforeStart);
-		Run("wait 4");
+		return Run("wait 4");
 	}
 
 	/// <summary>Runs Play's commands and gives what they printed.</summary>

@@ -39,7 +39,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); later.Clear(); toDestroy.Clear();
 			deferred = null; pendingLevel = -1; pendingAsync = null; frameCount = 0;
-			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll();
+			Time.Reset(); Input.Reset(); Random.Reset(); PlayerPrefs.DeleteAll();
 			Application.platform = RuntimePlatform.Android;
 			AdMob.Reset(); FB.Reset(); ITGS.Gaming.Scores.Reset();
 		}
