@@ -136,6 +136,16 @@ public static class Scenes
 	public static void Play()
 	{
 		var ui = Obj("UI");
+		// The toast takes this frame's request before the achievements can replace it.
+		var toast = Add<MCToast>("Toast", ui);
+		toast.wholeBG = toast.gameObject.AddComponent<UIWidget>();
+		toast.wholeBG.height = Screen.height;
+		toast.labelToast = Label("Label", toast.gameObject);
+		toast.labelToast.gameObject.AddComponent<TweenPosition>().enabled = false;
+		toast.bgToast = Add<UISprite>("Background", toast.labelToast.gameObject);
+		toast.iconAchievement = Obj("AchievementIcon", toast.labelToast.gameObject);
+		toast.bgColor = new Color(0.2f, 0.2f, 0.2f);
+		toast.bgColorAchievement = new Color(0.9f, 0.5f, 0.05f);
 
 		// Panels whose own Start hides them come before CommonOperator, which opens the how-to.
 		var howTo = Add<MCHowTo>("HowTo", ui);
@@ -310,15 +320,6 @@ public static class Scenes
 		Button("Menu", hud, menus, "ShowMenu");
 		var replay = Button("Replay", hud, op, "RestartLevel");
 		var kick = Button("Kick", hud, charr, "Kick");
-		var toast = Add<MCToast>("Toast", ui);
-		toast.wholeBG = toast.gameObject.AddComponent<UIWidget>();
-		toast.wholeBG.height = Screen.height;
-		toast.labelToast = Label("Label", toast.gameObject);
-		toast.labelToast.gameObject.AddComponent<TweenPosition>().enabled = false;
-		toast.bgToast = Add<UISprite>("Background", toast.labelToast.gameObject);
-		toast.iconAchievement = Obj("AchievementIcon", toast.labelToast.gameObject);
-		toast.bgColor = new Color(0.2f, 0.2f, 0.2f);
-		toast.bgColorAchievement = new Color(0.9f, 0.5f, 0.05f);
 		Add<TestPrompt>("TestPrompt").testPrompt = true;
 
 		// Buttons for every public action, as the scene's inspector wires them.
