@@ -159,7 +159,7 @@ public static class Scenes
 		prompt.uiGr = Obj("Panel", prompt.gameObject);
 		prompt.rootGrid = Grid("Grid", prompt.uiGr);
 		prompt.lbMessage = Label("Message", prompt.uiGr);
-		prompt.buttParent = Grid("Buttons", prompt.uiGr, MCGrid.GridType.Horizontal).gameObject;
+		prompt.buttParent = Grid("Buttons", prompt.rootGrid.gameObject, MCGrid.GridType.Horizontal).gameObject;
 		prompt.buttPrefab = MCButton("MCButton", prompt.buttParent, null, null).gameObject;
 		prompt.tw = Tween<TweenScale>(prompt.uiGr);
 

@@ -58,7 +58,7 @@ public class AchievementTests
 		Game.Play(null, () => Reached(8, 9, 26, 1));
 		string locked = Game.Run("click Next", "click Menu", "wait 0.5", "click Football", "wait 0.5", "look");
 		Assert.Contains("UI/Prompt/Panel/Message: Need 1 Achievements more\n[sub][80]to unlock Secret Game[/sub][ff]", locked);
-		Assert.Contains("UI/Prompt/Panel/Buttons/MCButton(Clone)/Label: OK", locked);
+		Assert.Contains("UI/Prompt/Panel/Grid/Buttons/MCButton(Clone)/Label: OK", locked);
 		Assert.DoesNotContain("UI/Prompt", Game.Run("click MCButton(Clone)", "wait 0.5", "look"));
 		Assert.Equal(GameMode.Adventure, MA.GameMode);
 

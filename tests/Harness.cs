@@ -37,12 +37,13 @@ public static class Game
 		return Run("wait 4");
 	}
 
-	/// <summary>Runs Play's commands and gives what they printed.</summary>
+	/// <summary>Runs Play's commands and gives what was printed since the last run.</summary>
 	public static string Run(params string[] commands)
 	{
-		output.GetStringBuilder().Clear();
 		foreach (var c in commands) Host.Do(c);
-		return output.ToString();
+		string printed = output.ToString();
+		output.GetStringBuilder().Clear();
+		return printed;
 	}
 
 	/// <summary>Walks the body to x, then it falls and lands on the ground, as the physics would.</summary>
