@@ -88,7 +88,11 @@ public static class Host
 	{
 		Start();
 		string line;
-		while ((line = Console.ReadLine()) != null) Do(line);
+		while ((line = Console.ReadLine()) != null)
+		{
+			try { Do(line); }
+			catch (Exception e) { Console.WriteLine("cannot run \"" + line + "\": " + e.Message); }
+		}
 		Engine.Quit();
 	}
 }
