@@ -61,6 +61,8 @@ public class UiTests
 		Assert.Contains("Buttons/2 butt/Label: B\n", shown);
 		Assert.True(GameObject.Find("1 butt").transform.FindChild("bg").gameObject.activeSelf);
 		Assert.False(GameObject.Find("2 butt").transform.FindChild("bg").gameObject.activeSelf);
+		Assert.Equal(333, GameObject.Find("1 butt").transform.localPosition.x);
+		Assert.Equal(666, GameObject.Find("2 butt").transform.localPosition.x);
 		Assert.Contains("Test2", Game.Run("click 2 butt"));
 		MA.CurPrompt = new APrompt("Done", "");
 		string ok = Game.Run("wait 0.5", "look");
