@@ -66,12 +66,8 @@ public static class Host
 			gameObject = other, rigidbody = other.GetComponent<Rigidbody2D>(), relativeVelocity = new Vector2(speed, 0),
 			contacts = new[] { new ContactPoint2D { point = target.transform.position } }
 		};
-		foreach (var script in target.GetComponentsOf<MonoBehaviour>()) Engine.Call(script, "OnCollisionEnter2D", coll);
-	}
-
-	static T[] GetComponentsOf<T>(this GameObject go) where T : Component
-	{
-		return go.transform.GetComponentsInChildren<T>(true).Where(c => c.gameObject == go).ToArray();
+		foreach (var script in target.transform.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == target))
+			Engine.Call(script, "OnCollisionEnter2D", coll);
 	}
 
 	/// <summary>Every active label with text, as "path: text".</summary>

@@ -29,11 +29,6 @@ public static class Scenes
 		return label;
 	}
 
-	static TextMesh Text(string name, GameObject parent)
-	{
-		return Add<TextMesh>(name, parent);
-	}
-
 	// Tweens wait until a script plays them.
 	static T Tween<T>(GameObject go) where T : UITweener, new()
 	{
@@ -290,7 +285,7 @@ public static class Scenes
 		DistanceMark Mark(string name)
 		{
 			var mark = Add<DistanceMark>(name, marks);
-			mark.label = Text("Label", mark.gameObject);
+			mark.label = Add<TextMesh>("Label", mark.gameObject);
 			return mark;
 		}
 
@@ -370,9 +365,9 @@ public static class Scenes
 			return o.transform;
 		}).ToArray();
 		gamePlay.animBonusFly = Obj("BonusFly", null, 0, 3).AddComponent<Animation>();
-		gamePlay.lbBonusFly = Text("Label", gamePlay.animBonusFly.gameObject);
+		gamePlay.lbBonusFly = Add<TextMesh>("Label", gamePlay.animBonusFly.gameObject);
 		gamePlay.animBonusCurrent = bonusCurrent;
-		gamePlay.lbBonusCurrent = Text("Label", bonusCurrent.gameObject);
+		gamePlay.lbBonusCurrent = Add<TextMesh>("Label", bonusCurrent.gameObject);
 		gamePlay.twTransPos = twTransPos;
 		gamePlay.twTransScl = Tween<TweenScale>(bonusTrail);
 		gamePlay.bonusFairy = Obj("BonusFairy", cam.gameObject, -4, 3).transform;
