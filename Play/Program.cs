@@ -1,5 +1,5 @@
-// The engine's part of the start: registers the two scenes, loads scene 0 and runs the player's
-// commands from standard input, one a line, a frame after each.
+// The engine's part of the start: registers the two scenes, loads scene 0 (or the one named) and
+// runs the player's commands from standard input, one a line, each inside a frame.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -7,24 +7,36 @@ using UnityEngine;
 
 public static class Host
 {
-	/// <summary>Registers the scene builders and loads the start-up scene.</summary>
-	public static void Start()
+	/// <summary>Registers the scene builders and loads the first scene, the start-up scene unless named.</summary>
+	public static void Start(int scene = 0)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Scenes[0] = Scenes.StartUp;
 		Engine.Scenes[1] = Scenes.Play;
-		Engine.LoadLevel(0);
+		Engine.LoadLevel(scene);
 	}
 
-	/// <summary>Runs one command; every command but wait is followed by one frame.</summary>
+	/// <summary>Runs one command: wait runs frames, set applies at once, any other runs inside the
+	/// next frame, after its Starts and physics step, as the engine gives input.</summary>
 	public static void Do(string line)
 	{
 		var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
+		if (words[0] == "wait") { Engine.Run(float.Parse(words[1])); return; }
+		if (words[0] == "set") { Set(Find(words[1]), words[2], string.Join(" ", words.Skip(3))); return; }
+		Exception failed = null;
+		Engine.Frame(() => {
+			try { Input(words); }
+			catch (Exception e) { failed = e; }
+		});
+		if (failed != null) throw failed;
+	}
+
+	static void Input(string[] words)
+	{
 		string rest = string.Join(" ", words.Skip(1));
 		switch (words[0])
 		{
-			case "wait": Engine.Run(float.Parse(words[1])); return;
 			case "click": Click(rest); break;
 			case "type": Find(words[1]).GetComponent<UIInput>().value = string.Join(" ", words.Skip(2)); break;
 			case "key": Engine.ReleaseKey(Enum.Parse<KeyCode>(words[1], true)); break;
@@ -33,13 +45,34 @@ public static class Host
 				var mover = Find(string.Join(" ", words.Skip(1).Take(words.Length - 3))).transform;
 				mover.position = new Vector3(float.Parse(words[^2]), float.Parse(words[^1]), mover.position.z);
 				break;
-			case "hit": Hit(Find(words[1]), Find(words[2]), float.Parse(words[3])); break;
+			case "hit":
+				Hit(Find(words[1]), Find(words[2]), float.Parse(words[3]));
+				Hit(Find(words[2]), Find(words[1]), float.Parse(words[3]));
+				break;
 			case "look":
 				foreach (var label in Look()) Console.WriteLine(label);
 				break;
-			default: Console.WriteLine("unknown command: " + words[0]); return;
+			case "where": Where(Find(rest)); break;
+			case "add": Find(words[1]).AddComponent(typeof(CommonOperator).Assembly.GetType(words[2], true)); break;
+			default: Console.WriteLine("unknown command: " + words[0]); break;
 		}
-		Engine.Frame();
+	}
+
+	/// <summary>Sets a public field of a script on the object, as the inspector does.</summary>
+	static void Set(GameObject go, string field, string value)
+	{
+		var script = go.transform.GetComponentsInChildren<MonoBehaviour>(true).First(c => c.gameObject == go && c.GetType().GetField(field) != null);
+		var f = script.GetType().GetField(field);
+		f.SetValue(script, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value, true) : Convert.ChangeType(value, f.FieldType));
+	}
+
+	static void Where(GameObject go)
+	{
+		float angle = 0;
+		for (var t = go.transform; t != null; t = t.parent) angle += t.localEulerAngles.z;
+		var body = go.GetComponent<Rigidbody2D>();
+		Console.WriteLine(go.name + ": position " + go.transform.position + ", rotation " + angle % 360
+			+ (body == null ? "" : ", velocity " + body.velocity + ", angular velocity " + body.angularVelocity));
 	}
 
 	static GameObject Find(string name)
@@ -80,9 +113,9 @@ public static class Host
 
 	static string Path(Transform t) { return t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name; }
 
-	static void Main()
+	static void Main(string[] args)
 	{
-		Start();
+		Start(args.Length > 0 ? int.Parse(args[0]) : 0);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

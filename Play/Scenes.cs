@@ -171,11 +171,6 @@ public static class Scenes
 		menus.panelMenus = menu.AddComponent<UIPanel>();
 		menus.twMenu = Tween<TweenScale>(menu);
 		menus.buttHideMenu = Button("Resume", menu, menus, "HideMenu");
-		menus.generalToggle = Toggle("TabGeneral", menu, 1).GetComponent<UIToggle>();
-		Toggle("TabDevice", menu, 1).GetComponent<UIButton>().onClick.Add(new EventDelegate(menus, "ShowTabDevice"));
-		Toggle("TabGlobal", menu, 1).GetComponent<UIButton>().onClick.Add(new EventDelegate(menus, "ShowTabGlobal"));
-		Toggle("TabFB", menu, 1).GetComponent<UIButton>().onClick.Add(new EventDelegate(menus, "ShowTabFB"));
-		menus.otherTabs = new GameObject[0];
 		var general = menus.generalTab = Obj("General", menu);
 		var music = MCButton("Music", general, null, null);
 		music.type = global::MCButton.ButtType.Toggle;
@@ -200,6 +195,20 @@ public static class Scenes
 		menus.objNonFB = new[] { signedOut };
 		menus.lbFBNameA = Label("Label", Button("FBLogout", signedIn, menus, "FBlogOut"));
 		menus.lbFBNameB = Label("Name", signedIn);
+		// Each tab's toggle shows its page while it is on.
+		UIToggle Tab(string name, GameObject page, string method)
+		{
+			var tab = Toggle(name, menu, 1);
+			var toggle = tab.GetComponent<UIToggle>();
+			toggle.onChange.Add(new EventDelegate(() => page.SetActive(toggle.value)));
+			if (method != null) tab.GetComponent<UIButton>().onClick.Add(new EventDelegate(menus, method));
+			return toggle;
+		}
+		menus.generalToggle = Tab("TabGeneral", general, null);
+		Tab("TabDevice", device, "ShowTabDevice");
+		Tab("TabGlobal", global, "ShowTabGlobal");
+		Tab("TabFB", friends, "ShowTabFB");
+		menus.otherTabs = new[] { device, global, friends };
 
 		var achievement = Add<CommonAchievement>("Achievement", ui);
 		var achievementPanel = Obj("Panel", achievement.gameObject);
@@ -277,6 +286,7 @@ public static class Scenes
 		Add<Shadow>("Shadow", null).target = body.transform;
 
 		var cam = Add<Camera>("Camera");
+		cam.orthographicSize = 4;
 		cam.transform.localPosition = new Vector3(2, 1, -10);
 
 		var obstacles = Obj("Obstacles");
@@ -354,6 +364,7 @@ public static class Scenes
 		gamePlay.objAdventures = new[] { obstacles, marks, bonusCurrent.gameObject };
 		gamePlay.objFootBalls = new[] { ball, goal, kick };
 		gamePlay.twButtReplay = Tween<TweenPosition>(replay);
+		gamePlay.twButtReplay.from = new Vector3(0, -Screen.height, 0);
 		gamePlay.markLast = Mark("MarkLast");
 		gamePlay.markEarlier = Mark("MarkEarlier");
 		gamePlay.markCurrent = Mark("MarkCurrent");

@@ -1,6 +1,6 @@
 // Stand-in for the ad plug-in (AdMob): no ads are fetched. A banner request is answered by
 // receivedAdEvent and an interstitial request by interstitialReceivedAdEvent, each on a later frame;
-// a request without an ad id fails instead.
+// a request without an ad id fails instead. Each request is printed.
 using System;
 using UnityEngine;
 
@@ -27,6 +27,7 @@ public static class AdMob
 	public static void createBanner(string iosId, string androidId, AdMobBanner type, AdMobLocation location)
 	{
 		bannerRequested = true;
+		Debug.Log("AdMob: banner requested, " + type + " at " + location + ", id " + androidId);
 		Engine.Later(() => {
 			if (string.IsNullOrEmpty(androidId)) failedToReceiveAdEvent("no ad id");
 			else if (bannerRequested) receivedAdEvent();
@@ -37,6 +38,7 @@ public static class AdMob
 
 	public static void requestInterstital(string androidId, string iosId)
 	{
+		Debug.Log("AdMob: interstitial requested, id " + androidId);
 		Engine.Later(() => {
 			if (string.IsNullOrEmpty(androidId)) { interstitialFailedToReceiveAdEvent("no ad id"); return; }
 			interstitialReady = true;

@@ -94,7 +94,7 @@ namespace UnityEngine
 		public string name;
 	}
 
-	/// <summary>Plays nothing; the play position runs while it plays.</summary>
+	/// <summary>Plays nothing but prints what it plays; the play position runs while it plays.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -102,11 +102,22 @@ namespace UnityEngine
 		public float pitch = 1f, time;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastOneShot;
+		bool paused;
 
-		public void Play() { isPlaying = true; }
-		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; time = 0; }
-		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+		void Print(string what, AudioClip played)
+		{
+			if (played != null) Debug.Log("Audio: " + what + " " + played.name + ", loop " + loop + ", pitch " + pitch);
+		}
+
+		// Without a clip nothing plays.
+		public void Play() { Print(paused ? "resume" : "play", clip); isPlaying = clip != null; paused = false; }
+		public void Pause()
+		{
+			if (isPlaying) { Print("pause", clip); paused = true; }
+			isPlaying = false;
+		}
+		public void Stop() { Print("stop", clip); isPlaying = paused = false; time = 0; }
+		public void PlayOneShot(AudioClip clip) { Print("one-shot", clip); lastOneShot = clip; }
 		void Update() { if (isPlaying) time += Time.deltaTime; }
 	}
 

@@ -40,7 +40,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); later.Clear(); toDestroy.Clear();
 			deferred = null; pendingLevel = -1; pendingAsync = null; frameCount = 0;
 			Time.Reset(); Input.Reset(); Random.Reset(); PlayerPrefs.DeleteAll();
-			Application.platform = RuntimePlatform.Android;
+			Application.platform = Application.Platform();
 			AdMob.Reset(); FB.Reset(); ITGS.Gaming.Scores.Reset();
 		}
 
@@ -152,8 +152,8 @@ namespace UnityEngine
 				if (b.started && !b.destroyed && b.enabledValue && b.gameObject.activeInHierarchy) Call(b, message);
 		}
 
-		/// <summary>Runs one frame of the player loop.</summary>
-		public static void Frame()
+		/// <summary>Runs one frame of the player loop; input, when given, comes after the physics step.</summary>
+		public static void Frame(Action input = null)
 		{
 			frameCount++;
 			Time.Advance(Step);
@@ -170,6 +170,9 @@ namespace UnityEngine
 				Send("FixedUpdate");
 				ResumeAll(c => c.waitFor is WaitForFixedUpdate && c.frame < frameCount);
 			}
+			// Keys and buttons released at one frame's input point hold until the next one.
+			Input.EndFrame();
+			input?.Invoke();
 			Send("Update");
 			ResumeAll(Due);
 			foreach (var p in invokes.Where(p => Time.time >= p.time).ToList())
@@ -178,7 +181,6 @@ namespace UnityEngine
 				if (p.target) Call(p.target, p.method);
 			}
 			Send("LateUpdate");
-			Input.EndFrame();
 			EndOfFrame();
 		}
 
@@ -335,10 +337,10 @@ namespace UnityEngine
 				if (!b.destroyed) Call(b, "OnApplicationQuit");
 		}
 
-		/// <summary>Releases a key for the next frame.</summary>
+		/// <summary>Releases a key until the next frame's input point.</summary>
 		public static void ReleaseKey(KeyCode key) { Input.keys.Add(key); }
 
-		/// <summary>Releases a mouse button for the next frame.</summary>
+		/// <summary>Releases a mouse button until the next frame's input point.</summary>
 		public static void ReleaseMouse(int button) { Input.buttons.Add(button); }
 	}
 }

@@ -78,6 +78,13 @@ namespace UnityEngine
 			return c;
 		}
 
+		public Component AddComponent(Type type)
+		{
+			var c = (Component)Activator.CreateInstance(type);
+			Attach(c);
+			return c;
+		}
+
 		internal void Attach(Component c)
 		{
 			c.gameObject = this;

@@ -33,7 +33,11 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform = RuntimePlatform.Android;
+		public static RuntimePlatform platform = Platform();
+		internal static RuntimePlatform Platform()
+		{
+			return Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.Android;
+		}
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void LoadLevel(int level) { Engine.LoadLevelAtEndOfFrame(level); }
 		public static AsyncOperation LoadLevelAsync(int level) { return Engine.LoadLevelAsync(level); }
