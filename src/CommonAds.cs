@@ -20,11 +20,6 @@ public class CommonAds : MonoBehaviour
     private bool selfPromoRequesting = false;
     public int NextPossibleAdInterLevel = 0;
 
-    void Start()
-    {
-        AdInit();
-    }
-
     /// <summary>
     /// Can be called every time a scene loads; the adInited flag makes sure the event handlers are
     /// hooked once only, so each callback never runs twice.

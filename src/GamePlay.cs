@@ -109,8 +109,8 @@ public class GamePlay : MonoBehaviour {
 					objFootBalls[i].SetActive(true);
 				}
 			}
-			comMusic.Play();
 			MA.State = GameState.Initialized;
+			comMusic.Play();
 			MA.SignalCreateAdBanner = true;
 			MA.SignalRequestAdInter = true;
 			MA.SignalShowAdInter = true;
@@ -256,8 +256,7 @@ public class GamePlay : MonoBehaviour {
 	
 	private void GotBonus (ObstacleKind obstacleKind) {
 		MT.VecPosAbs(animBonusFly.transform, 1, charr.transform.position.x);
-		// The flying label shows curObstacle+1, but BonusReceived adds curObstacle. For the first
-		// obstacle this shows +1 and adds 0.
+		// The flying label shows curObstacle+1, and BonusReceived adds that same number.
 		lbBonusFly.text = "+" + (curObstacle + 1);
 		twTransPos.transform.position = charr.transform.position;
 		twTransPos.ResetToBeginning();
@@ -267,7 +266,7 @@ public class GamePlay : MonoBehaviour {
 		animBonusFly.PlayQueued("Bonus", QueueMode.PlayNow);
 		charr.animation.PlayQueued("Char_Pleased", QueueMode.PlayNow); 
 		charr.animation.PlayQueued("Char_Idle");
-		StartCoroutine(BonusReceived());
+		StartCoroutine(BonusReceived(curObstacle + 1));
 		DeployObstacle();
 		MA.ObstaclesCrossedAbs++;
 		int val = MA.ObstaclesCrossedAbs;
@@ -286,13 +285,13 @@ public class GamePlay : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The bonus is added after 2.5 s. It reads curObstacle after DeployObstacle has already
-	/// advanced it.
+	/// The bonus is added after 2.5 s: the number that flew, handed in before DeployObstacle
+	/// advances curObstacle.
 	/// </summary>
-	private IEnumerator BonusReceived () {
+	private IEnumerator BonusReceived (int received) {
 		yield return new WaitForSeconds(2.5f);
 		// add score to player
-		bonus += curObstacle;
+		bonus += received;
 		lbBonusCurrent.text = "+" + bonus;
 		if(MA.State != GameState.LevelOver) {
 			animBonusCurrent.PlayQueued("BonusReceived", QueueMode.PlayNow);

@@ -67,11 +67,12 @@ public class AdsTests
 	[Fact]
 	public void InterstitialsShowOnlyPastTheLevelGap()
 	{
-		Game.Play(Settings("[inter]1\n[adInterGapLevel]2"), () => PlayerPrefs.SetInt("LevelPlayedAbs", 3));
-		string first = Game.Run("click Next", "wait 0.5");
+		// Ads start after the settings, so they take its gap and its unescaped id.
+		string started = Game.Play(Settings("[inter]1\n[adInterGapLevel]3\n[adInterAndroid]ca-app%2F2"), () => PlayerPrefs.SetInt("LevelPlayedAbs", 3));
+		Assert.Contains("interstitial requested, id ca-app/2", started);
+		string first = Game.Run("click Next", "wait 0.5", "click Replay", "wait 2", "click Replay", "wait 2");
 		Assert.DoesNotContain("SHOW", first);
-		string later = Game.Run("click Replay", "wait 2", "click Replay", "wait 2", "click Replay", "wait 2");
-		Assert.Matches("SHOW (AD INTERSTITAL|SELF PROMO)", later);
+		Assert.Matches("SHOW (AD INTERSTITAL|SELF PROMO)", Game.Run("click Replay", "wait 2"));
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ public class WalkTests
 		Assert.Equal(GameState.Playing, MA.State);
 		Assert.DoesNotContain("First journey", Game.Look());
 		Assert.Same(charr.legL, charr.legFW);
-		Game.Run("mouse 1");
+		Game.Run("mouse 1", "wait 0.1");
 		Assert.Same(charr.legR, charr.legFW);
 		Assert.Same(charr.legL, charr.legBW);
 		Game.Run("wait 0.5");
@@ -75,19 +75,22 @@ public class WalkTests
 	{
 		StartWalking();
 		var first = GameObject.Find("Obstacle0").transform;
-		Assert.InRange(first.position.x, 16, 16.5f);
-		string passed = Game.Run("move Char 16.4 2", "wait 0.6", "look");
+		Assert.InRange(first.position.x, 13, 13.5f);
+		string passed = Game.Run("move Char 13.2 2", "wait 0.6", "look");
 		Assert.DoesNotContain("BonusFly/Label", passed);
-		passed = Game.Run("move Char 16.6 2", "wait 0.6", "look");
+		passed = Game.Run("move Char 13.8 2", "wait 0.6", "look");
 		Assert.Contains("BonusFly/Label: +1", passed);
-		Assert.True(GameObject.Find("Obstacle1").transform.position.x > 16.6f + 11);
+		Assert.True(GameObject.Find("Obstacle1").transform.position.x > 13.8f + 11);
 		Assert.Equal(1, MA.ObstaclesCrossedAbs);
 		Assert.Equal(1, MA.ObstaclesCrossedLevel);
 		Assert.Equal(0, MA.SweetTreatsAbs);
 		Assert.DoesNotContain("BonusCurrent/Label", Game.Look());
 		Assert.Contains("Camera/BonusCurrent/Label: +1", Game.Run("wait 2.5", "look"));
-		Game.Run("move Char 40 2", "wait 0.6");
+		// Two obstacles crossed 0.6 s apart add the +2 and +3 that flew.
+		Game.Run($"move Char {GameObject.Find("Obstacle1").transform.position.x + 0.5f} 2", "wait 0.6");
 		Assert.Equal(1, MA.SweetTreatsAbs);
+		Game.Run($"move Char {GameObject.Find("Obstacle2").transform.position.x + 0.5f} 2", "wait 0.6");
+		Assert.Contains("Camera/BonusCurrent/Label: +6", Game.Run("wait 2.5", "look"));
 	}
 
 	[Fact]
@@ -225,6 +228,17 @@ public class WalkTests
 		Game.Run("click Resume", "wait 0.5");
 		Assert.True(aus.isPlaying);
 		Assert.InRange(aus.time, at, at + 0.6f);
+		// Each replay starts the music at the first tap, on a track picked at random.
+		var tracks = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 4; i++)
+		{
+			Game.Run("click Replay", "wait 0.5");
+			aus = Game.Find<CommonMusic>("CommonMusic").aus;
+			Assert.False(aus.isPlaying);
+			Game.Run("click TapArea", "wait 0.1");
+			tracks.Add(aus.clip.name);
+		}
+		Assert.True(tracks.Count > 1);
 		Game.Run("click Menu", "wait 0.5", "click Music", "click Resume", "wait 0.5");
 		Assert.False(aus.isPlaying);
 	}
