@@ -1,5 +1,6 @@
 // Stand-in for the social SDK (Facebook): a plain sign-in stand-in with one user, whose name, id and
-// friends the host or a test may set. Every callback comes on a later frame.
+// friends come from FB_USER and FB_FRIENDS or a test. Every callback comes on a later frame.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Encodings.Web;
@@ -24,16 +25,21 @@ public class FBResult
 
 public static class FB
 {
-	public static string UserName = "Stand-in Player";
-	public static string UserId = "100001";
+	public static string UserName, UserId;
 	public static readonly Dictionary<string, string> Friends = new Dictionary<string, string>();
 	public static bool IsLoggedIn { get; private set; }
 
+	static FB() { Reset(); }
+
+	/// <summary>The user is FB_USER ("id name") and the friends FB_FRIENDS ("id name;id name") when set.</summary>
 	internal static void Reset()
 	{
-		UserName = "Stand-in Player";
-		UserId = "100001";
+		var user = (Environment.GetEnvironmentVariable("FB_USER") ?? "100001 Stand-in Player").Split(' ', 2);
+		UserId = user[0];
+		UserName = user[1];
 		Friends.Clear();
+		foreach (var friend in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+			Friends[friend.Split(' ', 2)[0]] = friend.Split(' ', 2)[1];
 		IsLoggedIn = false;
 	}
 

@@ -1,7 +1,11 @@
 // Stand-in for the online score service's client (ITGS.Gaming.Scores): a small working replacement
-// that keeps the board in memory. A submit keeps the higher score of an id; ranks count from the best.
+// that keeps the board in memory, or in the file named by SCORES_FILE (read when initialised,
+// written after each submit). A submit keeps the higher score of an id; ranks count from the best.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 
 namespace ITGS.Gaming
 {
@@ -39,11 +43,17 @@ namespace ITGS.Gaming
 		}
 
 		static string deviceId;
-		static readonly List<Record> board = new List<Record>();
+		static List<Record> board = new List<Record>();
+		static readonly JsonSerializerOptions fields = new JsonSerializerOptions { IncludeFields = true };
+		static string Path { get { return Environment.GetEnvironmentVariable("SCORES_FILE"); } }
 
 		internal static void Reset() { deviceId = null; board.Clear(); }
 
-		public static void Initialise(string appId, string deviceUniqueId) { deviceId = deviceUniqueId; }
+		public static void Initialise(string appId, string deviceUniqueId)
+		{
+			deviceId = deviceUniqueId;
+			if (Path != null && File.Exists(Path)) board = JsonSerializer.Deserialize<List<Record>>(File.ReadAllText(Path), fields);
+		}
 
 		public static SubmitResult Submit(string name, uint score)
 		{
@@ -52,7 +62,7 @@ namespace ITGS.Gaming
 
 		public static SubmitResult[] Submit(string name, uint score, RecordID[] ids)
 		{
-			return ids.Select(id => {
+			var results = ids.Select(id => {
 				if (deviceId == null || string.IsNullOrEmpty(id.Value)) return new SubmitResult();
 				var r = board.FirstOrDefault(x => x.ID.Equals(id));
 				if (r == null) board.Add(r = new Record { ID = id });
@@ -60,6 +70,8 @@ namespace ITGS.Gaming
 				if (score > r.Score) r.Score = score;
 				return new SubmitResult { Successed = true };
 			}).ToArray();
+			if (Path != null) File.WriteAllText(Path, JsonSerializer.Serialize(board, fields));
+			return results;
 		}
 
 		static Record[] Ranked(IEnumerable<Record> records, long count)

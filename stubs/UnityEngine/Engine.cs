@@ -330,11 +330,12 @@ namespace UnityEngine
 			return v;
 		}
 
-		/// <summary>Ends the app: every object hears OnApplicationQuit.</summary>
+		/// <summary>Ends the app: every object hears OnApplicationQuit, then the settings are written.</summary>
 		public static void Quit()
 		{
 			foreach (var b in behaviours.ToList())
 				if (!b.destroyed) Call(b, "OnApplicationQuit");
+			PlayerPrefs.Write();
 		}
 
 		/// <summary>Releases a key until the next frame's input point.</summary>

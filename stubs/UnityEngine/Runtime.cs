@@ -3,6 +3,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -58,18 +61,42 @@ namespace UnityEngine
 
 	public class WaitForFixedUpdate { }
 
-	/// <summary>Settings kept in memory for the run.</summary>
+	/// <summary>Settings kept in memory, or in the file named by PLAYER_PREFS: read at first use,
+	/// written at quit.</summary>
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		static T Get<T>(string key, T otherwise) { return values.TryGetValue(key, out var v) && v is T t ? t : otherwise; }
+		static Dictionary<string, object> values;
+		static string Path { get { return Environment.GetEnvironmentVariable("PLAYER_PREFS"); } }
+
+		// Each value is stored as text behind a letter for its type: i, f or s.
+		static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, object>();
+				if (Path != null && File.Exists(Path))
+					foreach (var (key, v) in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(Path)))
+						values[key] = v[0] == 'i' ? int.Parse(v[1..]) : v[0] == 'f' ? float.Parse(v[1..], CultureInfo.InvariantCulture) : v[1..];
+				return values;
+			}
+		}
+
+		internal static void Write()
+		{
+			if (Path == null) return;
+			File.WriteAllText(Path, JsonSerializer.Serialize(Values.ToDictionary(p => p.Key, p => p.Value switch {
+				int i => "i" + i, float f => "f" + f.ToString("R", CultureInfo.InvariantCulture), _ => "s" + p.Value })));
+		}
+
+		static T Get<T>(string key, T otherwise) { return Values.TryGetValue(key, out var v) && v is T t ? t : otherwise; }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
 		public static string GetString(string key) { return Get(key, string.Empty); }
-		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static void SetString(string key, string value) { values[key] = value; }
-		public static void DeleteAll() { values.Clear(); }
+		public static void SetInt(string key, int value) { Values[key] = value; }
+		public static void SetFloat(string key, float value) { Values[key] = value; }
+		public static void SetString(string key, string value) { Values[key] = value; }
+		public static void DeleteAll() { Values.Clear(); }
 	}
 
 	public static class Screen
@@ -79,7 +106,7 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return "device-0001"; } }
+		public static string deviceUniqueIdentifier { get { return Environment.GetEnvironmentVariable("DEVICE_ID") ?? "device-0001"; } }
 	}
 
 	public static class Debug
