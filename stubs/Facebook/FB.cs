@@ -38,8 +38,8 @@ public static class FB
 		UserId = user[0];
 		UserName = user[1];
 		Friends.Clear();
-		foreach (var friend in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
-			Friends[friend.Split(' ', 2)[0]] = friend.Split(' ', 2)[1];
+		foreach (var friend in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(f => f.Split(' ', 2)))
+			Friends[friend[0]] = friend[1];
 		IsLoggedIn = false;
 	}
 

@@ -71,12 +71,7 @@ namespace UnityEngine
 				if (before[i] != all[i].activeInHierarchy) Engine.ActivationChanged(all[i], !before[i]);
 		}
 
-		public T AddComponent<T>() where T : Component, new()
-		{
-			var c = new T();
-			Attach(c);
-			return c;
-		}
+		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
 		{
