@@ -65,9 +65,9 @@ public class MA{
 		FirstRunSession = true;
 		State = GameState.Paused;
 
-		// Music is off and sound on by default, written only until more than one session or level
-		// has been played.
-		if(FirstRunEver){
+		// Music is off and sound on by default, written only at the first start ever (no session
+		// counted yet).
+		if(SessionsPlayed==0){
 			CanMusic = false;
 			PlayerPrefs.SetInt("music",0);
 			CanSound = true;

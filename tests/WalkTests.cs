@@ -241,6 +241,10 @@ public class WalkTests
 		Assert.True(tracks.Count > 1);
 		Game.Run("click Menu", "wait 0.5", "click Music", "click Resume", "wait 0.5");
 		Assert.False(aus.isPlaying);
+		// A second start on the settings stored by a first session keeps Music on.
+		Game.Play(null, () => { PlayerPrefs.SetInt("SessionsPlayed", 1); PlayerPrefs.SetInt("music", 1); });
+		Game.Run("click TapArea", "wait 0.1");
+		Assert.True(Game.Find<CommonMusic>("CommonMusic").aus.isPlaying);
 	}
 
 	[Fact]
