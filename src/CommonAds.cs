@@ -47,9 +47,13 @@ public class CommonAds : MonoBehaviour
             MA.adIDInteriOS = WWW.UnEscapeURL(MA.adIDInteriOS);
 
             // The first interstitial can come no earlier than a full gap after launch, e.g. level
-            // 3 with a gap of 4 gives level 7.
+            // 3 with a gap of 4 gives level 7. The stored session gap is armed only at the first
+            // launch, so a later launch keeps the one the last ad set.
             NextPossibleAdInterLevel = MA.LevelPlayed + adInterGapLevel;
-            NextPossibleAdInterSession = MA.SessionsPlayed + adInterGapSession;
+            if (NextPossibleAdInterSession == 0)
+            {
+                NextPossibleAdInterSession = MA.SessionsPlayed + adInterGapSession;
+            }
 
             CreateAdBanner();
             RequestAdInterstital();

@@ -85,6 +85,7 @@ public class CommonInitialize : MonoBehaviour
             {
                 MA.Today = ww.text;
             }
+            ww = null;
 
             MA.SceneInitDone = true;
 
@@ -119,10 +120,11 @@ public class CommonInitialize : MonoBehaviour
 
     /// <summary>
     /// One "[key]value" setting per line; all spaces are removed first, so values cannot contain
-    /// spaces. An int.Parse on a bad number throws and stops the remaining lines.
+    /// spaces. A number that does not parse keeps the value it had.
     /// </summary>
     void ProcessInfos(string allInfos)
     {
+        int parsed;
         allInfos = allInfos.Replace(" ", string.Empty);
         string[] allLines = allInfos.Split("\n" [0]);
         for (int i = 0; i < allLines.Length; i++)
@@ -139,15 +141,15 @@ public class CommonInitialize : MonoBehaviour
             }
             else if (line.Contains("[versionGoogle]"))
             {
-                MA.NewestGoogleVersion = int.Parse(line.Replace("[versionGoogle]", string.Empty));
+                MA.NewestGoogleVersion = int.TryParse(line.Replace("[versionGoogle]", string.Empty), out parsed) ? parsed : MA.NewestGoogleVersion;
             }
             else if (line.Contains("[versionAMZ]"))
             {
-                MA.NewestAmzVersion = int.Parse(line.Replace("[versionAMZ]", string.Empty));
+                MA.NewestAmzVersion = int.TryParse(line.Replace("[versionAMZ]", string.Empty), out parsed) ? parsed : MA.NewestAmzVersion;
             }
             else if (line.Contains("[versionApple]"))
             {
-                MA.NewestAppleVersion = int.Parse(line.Replace("[versionApple]", string.Empty));
+                MA.NewestAppleVersion = int.TryParse(line.Replace("[versionApple]", string.Empty), out parsed) ? parsed : MA.NewestAppleVersion;
             }
             else if (line.Contains("[adIOS]"))
             {
@@ -207,15 +209,15 @@ public class CommonInitialize : MonoBehaviour
             }
             else if (line.Contains("[adInterGapSession]"))
             {
-                comAds.adInterGapSession = int.Parse(line.Replace("[adInterGapSession]", string.Empty));
+                comAds.adInterGapSession = int.TryParse(line.Replace("[adInterGapSession]", string.Empty), out parsed) ? parsed : comAds.adInterGapSession;
             }
             else if (line.Contains("[adInterGapLevel]"))
             {
-                comAds.adInterGapLevel = int.Parse(line.Replace("[adInterGapLevel]", string.Empty));
+                comAds.adInterGapLevel = int.TryParse(line.Replace("[adInterGapLevel]", string.Empty), out parsed) ? parsed : comAds.adInterGapLevel;
             }
             else if (line.Contains("[AdDisabledIn]"))
             {
-                MA.AdDisabledIn = int.Parse(line.Replace("[AdDisabledIn]", string.Empty));
+                MA.AdDisabledIn = int.TryParse(line.Replace("[AdDisabledIn]", string.Empty), out parsed) ? parsed : MA.AdDisabledIn;
             }
             else if (line.Contains("[curPromo]"))
             {

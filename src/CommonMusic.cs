@@ -31,8 +31,9 @@ public class CommonMusic : MonoBehaviour {
 				case GameState.Paused:
 					break;
 				case GameState.Playing:
-					// Restarts only when the track changed, so repeat calls keep it playing.
-					if(aus.clip != clips[curMusic] || aus.clip == null) {
+					// Restarts only when the track changed or was stopped, so repeat calls keep it
+					// playing.
+					if(aus.clip != clips[curMusic] || aus.clip == null || !aus.isPlaying) {
 						aus.clip = clips[curMusic];
 						aus.loop = true;
 						aus.Play();

@@ -366,6 +366,7 @@ public class GamePlay : MonoBehaviour {
 						} else {
 							bonus = bonus - 1;
 							lbBonusCurrent.text = "+" + bonus;
+							CalculateDistance();
 							nextFairyDrop = distance + fairyCarryDistance;
 							charr.animation.PlayQueued("Char_Pleased", QueueMode.PlayNow); 
 						}

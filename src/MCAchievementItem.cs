@@ -65,6 +65,10 @@ public class MCAchievementItem : MContainer {
 		
 		string curAchiProgress = string.Empty;
 		
+		// Spacific resize for achievement page
+		if(icon == null && transform.FindChild("icon") != null) {
+			icon = transform.FindChild("icon").GetComponent<UISprite>();
+		}
 
 		if(isDone) {
 			buttBrag.SetActive(true);
@@ -88,11 +92,6 @@ public class MCAchievementItem : MContainer {
 			label.text = MT.LbFormat("a7", aName + curAchiProgress + "\n\n" + MT.LbFormat("sup", aDescription));
 		}
 		
-		
-		// Spacific resize for achievement page
-		if(icon == null && transform.FindChild("icon") != null) {
-			icon = transform.FindChild("icon").GetComponent<UISprite>();
-		}
 		
 		// Landscape layout: the icon takes the left fifth, the label the rest.
 		if(!wgPortrait) {

@@ -37,9 +37,8 @@ public class MCGrid : MContainer {
 			for(int i=0;i<cells.Count;i++){
 				totalAllPadX+=cells[i].wg.width+pad.x;
 			}
-			// The total and the free space both include padding, so the cells come out slightly
-			// narrower than the space left after padding.
-			cellStretchX = (wg.width - pad.x*(cells.Count))/(totalAllPadX);
+			// The cells' widths are stretched to the space left after padding on every side.
+			cellStretchX = (wg.width - pad.x*(cells.Count+1))/(totalAllPadX - pad.x*(cells.Count+1));
 		}else{
 			cellStretchX = 1;
 		}
@@ -48,7 +47,7 @@ public class MCGrid : MContainer {
 			for(int i=0;i<cells.Count;i++){
 				totalAllPadY+=cells[i].wg.height+pad.y;
 			}
-			cellStretchY = (wg.height - pad.y*(cells.Count))/(totalAllPadY);
+			cellStretchY = (wg.height - pad.y*(cells.Count+1))/(totalAllPadY - pad.y*(cells.Count+1));
 		}else{
 			cellStretchY = 1;
 		}

@@ -53,6 +53,7 @@ public class MCToast : MonoBehaviour {
 		labelToast.transform.localPosition = new Vector3(0,wholeBG.height*0.5f-16,0);
 		if(message.Contains("lỗi") || message.Contains("Lỗi") || message.Contains("error") || message.Contains("Error")){
 			bgToast.color = Color.red;
+			iconAchievement.SetActive(false);
 		}else if(message.Contains("new achievement")){
 			bgToast.color = bgColorAchievement;
 			iconAchievement.SetActive(true);

@@ -242,16 +242,18 @@ public class MT : MonoBehaviour
 		if(val>0)
 		{
 			string strVal = ShorterDecimal(val).ToString();
+			// The groups count from the end of the whole part, before any decimals.
+			int wholeLength = strVal.Contains(".") ? strVal.IndexOf(".") : strVal.Length;
 			// Values of three digits or fewer, such as 5.5, are never copied into str, so they
 			// come back as an empty string.
 			if(strVal.Length>3)
 			{
-				// Walks right to left and puts a dot before the 3rd, 6th and 9th characters from
-				// the end. For example "12500" becomes "12.500".
+				// Walks right to left and puts a dot before the 3rd, 6th and 9th digits from the end
+				// of the whole part. For example "12500" becomes "12.500".
 				for(int i = strVal.Length-1 ; i>=0 ; i--)
 				{
 					str = strVal[i] + str;
-					if(i == strVal.Length-3 || i == strVal.Length-6 || i == strVal.Length-9)
+					if(i == wholeLength-3 || i == wholeLength-6 || i == wholeLength-9)
 					{
 						if(i!=0)
 						{

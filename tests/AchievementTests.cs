@@ -48,6 +48,12 @@ public class AchievementTests
 		Assert.Equal(1, GameObject.Find("08 Achievement").GetComponent<MCAchievementItem>().icon.alpha);
 		Assert.NotNull(GameObject.Find("Brag8"));
 		Assert.Null(GameObject.Find("Brag5"));
+		// A row with no icon set finds it by its child's name.
+		var row = GameObject.Find("05 Achievement").GetComponent<MCAchievementItem>();
+		row.icon = null;
+		row.ReArrange();
+		Game.Run("wait 0.1");
+		Assert.Equal(0.3f, row.icon.alpha);
 		Game.Run("click CloseAchievements", "wait 0.5");
 		Assert.Null(GameObject.Find("05 Achievement"));
 	}

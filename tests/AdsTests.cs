@@ -14,7 +14,7 @@ public class AdsTests
 	public void StartUpReadsPromoSettingsAndDateThenLoadsThePlayScene()
 	{
 		string site = Game.Site(("_CurrentPromo.txt", "GameX"), ("serverTime.php", "2026-12-14"), ("MommyLongLegs.txt",
-			"[gameName]My Game\r\n[versionAMZ]7\r\n[smart]1\r\n[adWhenPlaying]0\r\n[IOSisLive]1\r\n[adInterGapSession]3\r\n" +
+			"[versionGoogle]\r\n[gameName]My Game\r\n[versionAMZ]7\r\n[smart]1\r\n[adWhenPlaying]0\r\n[IOSisLive]1\r\n[adInterGapSession]3\r\n" +
 			"[adInterGapLevel]5\r\n[AdDisabledIn]2\r\n[placement]5\r\n[adAndroid]ca-app-1\r\n[curPromo]GameY\r\n" +
 			"[brag]http://b.example/g\r\n[moreGames]http://m.example\r\n[rateAMZ]amzn://z\r\n"));
 		Game.Start(site);
@@ -22,6 +22,7 @@ public class AdsTests
 		Game.Run("wait 3.5");
 		Assert.NotNull(GameObject.Find("Char"));
 		Assert.Equal("MyGame", MA.AppName);
+		Assert.Equal(0, MA.NewestGoogleVersion);
 		Assert.Equal(7, MA.NewestAmzVersion);
 		Assert.False(MA.IsOldVersion);
 		Assert.True(Ads.adSmart);
@@ -73,6 +74,13 @@ public class AdsTests
 		string first = Game.Run("click Next", "wait 0.5", "click Replay", "wait 2", "click Replay", "wait 2");
 		Assert.DoesNotContain("SHOW", first);
 		Assert.Matches("SHOW (AD INTERSTITAL|SELF PROMO)", Game.Run("click Replay", "wait 2"));
+		// A later start keeps the session gap that the last ad stored.
+		string later = Game.Play(Settings("[inter]1\n[adInterGapLevel]1"), () => {
+			PlayerPrefs.SetInt("LevelPlayedAbs", 9);
+			PlayerPrefs.SetInt("SessionsPlayed", 4);
+			PlayerPrefs.SetInt("NextPossibleAdInterSession", 3);
+		});
+		Assert.Matches("SHOW (AD INTERSTITAL|SELF PROMO)", later + Game.Run("click Replay", "wait 2", "click Replay", "wait 2"));
 	}
 
 	[Fact]

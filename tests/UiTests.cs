@@ -148,9 +148,9 @@ public class UiTests
 		column.ReArrange();
 		Game.Run("wait 0.2");
 		Assert.Equal(new Vector3(10, -10, 0), top.transform.localPosition);
-		Assert.Equal(65, top.wg.height);
+		Assert.Equal(85, top.wg.height);
 		Assert.Equal(100, top.wg.width);
-		Assert.Equal(-85, GameObject.Find("b").transform.localPosition.y);
+		Assert.Equal(-105, GameObject.Find("b").transform.localPosition.y);
 		Assert.Equal(1, top.layouts);
 
 		var auto = Widget<Counting>("auto", root, 10, 10);
