@@ -164,13 +164,13 @@ public class Char : MonoBehaviour {
 		if(MA.State == GameState.Initialized || MA.State == GameState.Playing) {
 			if(legFW) {
 				if(kicking) {
-                    rigidbody2D.AddForce((Vector2)force * Time.deltaTime);
+                    rigidbody2D.AddForce(force * Time.deltaTime);
 					if(legFW) legFW.AddTorque(torque * Time.deltaTime * 1f, mode);
 					if(legFW1) legFW1.AddTorque(torque * Time.deltaTime * 1f, mode);
 					if(legBW) legBW.AddTorque(torque * Time.deltaTime * torqueBW.x, mode);
 					if(legBW1) legBW1.AddTorque(torque * Time.deltaTime * torqueBW.y, mode);
 				} else if(transform.localPosition.y > minYBeforeFall) {
-                    rigidbody2D.AddForce((Vector2)force * Time.deltaTime);
+                    rigidbody2D.AddForce(force * Time.deltaTime);
 					if(legFW) legFW.AddTorque(torque * Time.deltaTime * torqueFW.x, mode);
 					if(legFW1) legFW1.AddTorque(torque * Time.deltaTime * torqueFW.y, mode);
 					if(legBW) legBW.AddTorque(torque * Time.deltaTime * torqueBW.x, mode);

@@ -38,7 +38,7 @@ public class CommonLevelOver : MonoBehaviour
             {
                 if (all[i] != 0)
                 {
-                    lbHighScoreList.text += string.Empty + all[i] + "\n";
+                    lbHighScoreList.text += all[i] + "\n";
                 }
             }
         }

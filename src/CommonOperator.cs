@@ -49,7 +49,7 @@ public class CommonOperator : MonoBehaviour {
 	
 	public void Score(uint gScore) {
 		// Unsigned sum: the later below-zero check is never true, so the label stays white.
-		MA.Score = (uint)(MA.Score + gScore);
+		MA.Score = MA.Score + gScore;
 		
 		if(MA.Score < 0) {
 			lbCurScore.color = Color.red;
@@ -57,7 +57,7 @@ public class CommonOperator : MonoBehaviour {
 			lbCurScore.color = Color.white;
 		}
 		
-		lbCurScore.text = MT.ScoreToDisplayString ((uint)MA.Score);
+		lbCurScore.text = MT.ScoreToDisplayString (MA.Score);
 	}
 	
 	public void LevelOver() {

@@ -93,9 +93,9 @@ public class MCButton : MContainer {
 	private void ReArrangeOnlyIcon(){
 		float iconStretch = 1;
 		if(wgPortrait){
-			iconStretch = (float)wg.width/(float)icon.width;
+			iconStretch = (float)wg.width/icon.width;
 		}else{
-			iconStretch = (float)wg.height/(float)icon.height;
+			iconStretch = (float)wg.height/icon.height;
 		}
 		icon.width = Mathf.FloorToInt(icon.width*iconStretch*0.6f);
 		icon.height = Mathf.FloorToInt(icon.height*iconStretch*0.6f);

@@ -64,7 +64,7 @@ public class MCPrompt : MonoBehaviour {
 			// Starts at -1 so a cancel button comes first; names "0 butt", "1 butt" and so on keep
 			// that order once the grid sorts by name.
 			for(int i=-1;i<gTitles.Length;i++){
-				MCButton butt = (NGUITools.AddChild(buttParent,buttPrefab) as GameObject).GetComponent<MCButton>();
+				MCButton butt = NGUITools.AddChild(buttParent,buttPrefab).GetComponent<MCButton>();
 				butt.gameObject.name = (i+1).ToString()+" butt";
 				butt.gameObject.SetActive(true);
 				allButts.Add(butt);
@@ -81,7 +81,7 @@ public class MCPrompt : MonoBehaviour {
 				}
 			}
 		}else if(gStyle == PromptStyle.OkAndClose){
-			MCButton butt = (NGUITools.AddChild(buttParent,buttPrefab) as GameObject).GetComponent<MCButton>();
+			MCButton butt = NGUITools.AddChild(buttParent,buttPrefab).GetComponent<MCButton>();
 			butt.gameObject.SetActive(true);
 			allButts.Add(butt);
 			butt.label.text = "OK";

@@ -376,7 +376,7 @@ public class MT : MonoBehaviour
 	public static string ScoreToDisplayString(uint score)
 	{
 		// Reverses DistanceToScore, so 1234 is shown as "12.34".
-		return MT.ShorterFloat((float)score / 100f).ToString();
+		return MT.ShorterFloat(score / 100f).ToString();
 	}
 	
 	public static string IntToOrder(int vl,bool capitalized)
