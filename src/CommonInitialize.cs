@@ -70,8 +70,7 @@ public class CommonInitialize : MonoBehaviour
             // running.
             ww = null;
 
-            string infoUrl = "https://games.studio.example/data/" + MA.OnlineInfoFile + ".txt";
-            ww = new WWW(infoUrl);
+            ww = new WWW("https://games.studio.example/data/" + MA.OnlineInfoFile + ".txt");
             yield return ww;
             if (ww.error == null)
             {
@@ -95,8 +94,8 @@ public class CommonInitialize : MonoBehaviour
             // flags.
             comAds.AdInit();
 
-            // Scene 1 is the next scene to load; the loading bar follows this operation.
-            async = Application.LoadLevelAsync(1);
+            // The play scene loads next; the loading bar follows this operation.
+            async = Application.LoadLevelAsync(MA.ScenePlay);
             yield return async;
         }
         else if (curLevel == MA.ScenePlay)

@@ -445,9 +445,7 @@ public class CommonMenus : MonoBehaviour {
 		
 		// The description is left empty until a best score above zero exists.
 		if(MA.ScoreHistory[0] > 0) highScore = MA.BragDescription ;
-		string url = MA.UrlBrag;
-		
-		FB.Feed (string.Empty, url , MA.BragName, MA.BragCaption,
+		FB.Feed (string.Empty, MA.UrlBrag , MA.BragName, MA.BragCaption,
 		         highScore, MA.UrlBragIMG, 
 		         string.Empty, string.Empty, string.Empty, string.Empty,
 		         null,

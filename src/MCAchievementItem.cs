@@ -143,9 +143,7 @@ public class MCAchievementItem : MContainer {
 	}
 	
 	void ExecuteBragOnFacebook (FBResult result) {
-		string url = MA.UrlBrag;
-		
-		FB.Feed (string.Empty, url , 
+		FB.Feed (string.Empty, MA.UrlBrag , 
 		         "I got the achievement " + aName + " in " + MA.AppName + " !", MA.BragCaption,
 		         aDescription, MA.UrlBragIMG, 
 		         string.Empty, string.Empty, string.Empty, string.Empty,
