@@ -30,14 +30,14 @@ public class CommonScoreItem : MonoBehaviour {
 	}
 	
 	IEnumerator UserImage() {
-		var url = new WWW ("https://graph.facebook.com/" + dbRef.ID.Value + "/picture?width=64&height=64");
+		var www = new WWW ("https://graph.facebook.com/" + dbRef.ID.Value + "/picture?width=64&height=64");
 		
-		var textFb2 = new Texture2D (64, 64, TextureFormat.ETC_RGB4, false);
+		var picture = new Texture2D (64, 64, TextureFormat.ETC_RGB4, false);
 		
-		yield return url;
-		if (url.error == null) {
-			url.LoadImageIntoTexture(textFb2);
-			img.mainTexture = textFb2;
+		yield return www;
+		if (www.error == null) {
+			www.LoadImageIntoTexture(picture);
+			img.mainTexture = picture;
 			img.MakePixelPerfect();
 			imgLoaded = true;
 		}

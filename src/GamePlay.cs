@@ -424,14 +424,14 @@ public class GamePlay : MonoBehaviour {
 			Vector3 wp = playCam.ScreenToWorldPoint(new Vector3(Screen.width * -0.5f, Screen.height, 0f));
 			MT.VecPosAbs(bgParent, 1, wp.x);
 			MT.VecPosAbs(bgParent, 2, wp.y);
-			float xx = 0f;
+			float nextX = 0f;
 			for(int i = 0; i < allBG.Length; i++) {
 				float scale = UnityEngine.Random.Range(0.5f, 2f);
 				allBG[i].localScale = new Vector3(scale, scale, 1f);
-				MT.VecPos(allBG[i], 1, xx);
+				MT.VecPos(allBG[i], 1, nextX);
 				// Each background is 2.55 units wide at scale 1. For example, a scale of 2
 				// advances the next one by 5.1 units.
-				xx = xx + (allBG[i].localScale.x * 2.55f);
+				nextX = nextX + (allBG[i].localScale.x * 2.55f);
 				lastBG = i;
 			}
 		} else {

@@ -16,14 +16,14 @@ public class MCGrid : MContainer {
 
 	protected override void OnReArrange (){
 		cells.Clear();
-		MContainer[] aa = transform.GetComponentsInChildren<MContainer>(false);
+		MContainer[] containers = transform.GetComponentsInChildren<MContainer>(false);
 		// A grid with no child containers is skipped; the array also counts the grid itself.
-		if(aa == null || aa.Length<=1){return;}
+		if(containers == null || containers.Length<=1){return;}
 
-		for(int i=0;i<aa.Length;i++){
+		for(int i=0;i<containers.Length;i++){
 			// Only direct children become cells; nested containers are left for their own parent
 			// to place.
-			if(aa[i].transform.parent == transform && !cells.Contains(aa[i])){cells.Add(aa[i]);}
+			if(containers[i].transform.parent == transform && !cells.Contains(containers[i])){cells.Add(containers[i]);}
 		}
 		cells.Sort(SortByName);
 
